@@ -3,8 +3,6 @@ using UnityEngine.UI;
 using Lean.Touch;
 using DG.Tweening;
 using UnityStandardAssets.Cameras;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
 
 /// <summary>
 /// Holding a finger on a vehicle switches control to it. The image fill shows hold progress, and

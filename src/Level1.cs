@@ -1,8 +1,5 @@
 using UnityEngine;
-using UnityStandardAssets.Vehicles.Car;
 using DG.Tweening;
-using ControlFreak2.Demo;
-using DarkTonic.MasterAudio;
 using UnityEngine.UI;
 
 public class Level1 : MonoBehaviour

@@ -1,8 +1,5 @@
 using UnityEngine;
-using UnityStandardAssets.Vehicles.Car;
 using DG.Tweening;
-using UnityEngine.SceneManagement;
-using UnityStandardAssets.Vehicles.Aeroplane;
 
 public class Level10 : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityStandardAssets.Cameras;
-using DoFuu.GoogleAnalyticsSupport;
 using DG.Tweening;
 using DG;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using HedgehogTeam.EasyTouch;
 
 
 public class MobileCran : MonoBehaviour
