@@ -15,6 +15,9 @@ public class Level1 : MonoBehaviour
     int level;
     private void Start()
     {
+        level = Preferences.Instance.Level;
+        // Disabled until a vehicle is the camera target; Objective1 enables it.
+        GetComponent<BoxCollider>().enabled = false;
         // First launch only: camera touch is locked, and the tutorial waits for the player to turn
         // the camera.
         if (!PlayerPrefs.HasKey("First"))
@@ -30,11 +33,6 @@ public class Level1 : MonoBehaviour
             car.SetColorFlash(Color.green, Color.red); 
             mission.btnOpenBriefingDontAutoclose(missionText[2]);
         }
-        // Read after Objective1 may have logged already, so an early event can carry 0.
-        level = Preferences.Instance.Level;
-
-        // Disabled until a vehicle is the camera target; Objective1 enables it.
-        GetComponent<BoxCollider>().enabled = false;
     }
     public void CameraControl()
     {
@@ -43,8 +41,11 @@ public class Level1 : MonoBehaviour
     }
     public void CheckTouch()
     {
-        // localEulerAngles.y is never negative, so only the first test can pass, e.g. 120 degrees.
-        if (camera.transform.localEulerAngles.y > 90 || camera.transform.localEulerAngles.y < -90)
+        // localEulerAngles.y reads in [0, 360), so it is compared signed: a turn past 90 degrees
+        // either way passes, e.g. 120 or 250 (-110).
+        float angle = camera.transform.localEulerAngles.y;
+        angle = (angle > 180) ? angle - 360 : angle;
+        if (angle > 90 || angle < -90)
         {
             mission.btnOpenBriefingDontAutoclose(missionText[2]);
             camera.GetComponent<CameraTouch>().enabled = true;

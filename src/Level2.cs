@@ -20,11 +20,11 @@ public class Level2 : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        level = Preferences.Instance.Level;
         Objective1();
         // Second colour is the same green with zero alpha, so the car appears to blink on and off.
         car.SetColorFlash(Color.green, new Color(0, 1, 0, 0));
         mission.btnOpenBriefingDontAutoclose(missionText[0]);
-        level = Preferences.Instance.Level;
     }
 
     public void Objective1()

@@ -25,10 +25,10 @@ public class Level3 : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        level = Preferences.Instance.Level;
         Objective1();
         mission.btnOpenBriefingDontAutoclose(missionText[0]);
         car.SetColorFlash(Color.green, Color.red);
-        level = Preferences.Instance.Level;
     }
 
     // Searches for the car vehicle has selected as a player

@@ -20,10 +20,10 @@ public class Level4 : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        level = Preferences.Instance.Level;
         Objective1();
         car.SetColorFlash(Color.green, new Color(0, 1, 0, 0));
         mission.btnOpenBriefingDontAutoclose(missionText[0]);
-                level = Preferences.Instance.Level;
     }
 
     // Searches for the car vehicle has selected as a player

@@ -20,10 +20,10 @@ public class Level7 : MonoBehaviour
 
     private void Start()
     {
+        level = Preferences.Instance.Level;
         Objective1();
         loader.SetColorFlash(Color.green, new Color(0, 1, 0, 0));
         mission.btnOpenBriefingDontAutoclose(missionText[0]);
-        level = Preferences.Instance.Level;
     }
 
     public void Objective1()
