@@ -24,6 +24,7 @@ public class Level10 : MonoBehaviour
     int level;
     private void Start()
     {
+        level = Preferences.Instance.Level;
         // Objective1 polls itself until the camera follows the crane, so objectives chain by
         // polling rather than by events.
         Objective1();
@@ -46,7 +47,6 @@ public class Level10 : MonoBehaviour
                 walls[i].GetComponent<FlashingController>().SetColorFlash(Color.red, Color.blue);
             }
             Objective2();
-            // level is never assigned here, so events carry its default value.
             ZalrefenSdk.Instance.LogEvent("Level " + level.ToString(), "Objective1 Completed", "Objective1 Completed", 1);
         }
         else

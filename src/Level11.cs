@@ -33,6 +33,7 @@ public class Level11 : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        level = Preferences.Instance.Level;
         // Polls immediately, so camera must already have a FreeLookCam with a target when Start
         // runs.
         Objective1();
@@ -41,7 +42,6 @@ public class Level11 : MonoBehaviour
         size = pillars.Length;        
 
         crane.SetColorFlash(Color.blue, Color.green);
-        level = Preferences.Instance.Level;
     }    
 
     // Checks the selection of the crane
@@ -122,9 +122,8 @@ public class Level11 : MonoBehaviour
                 });
                 ZalrefenSdk.Instance.LogEvent("Level " + level, "Objective  2 Completed", "Objective 2 Completed");
             }
-            // Logged on every placement; the count assumes five pillars, so with size 2 it reports
-            // 3 placed.
-            ZalrefenSdk.Instance.LogEvent("Level " + level, "Objective 2 Pillars Placed: " + (5 - size), "Objective 2 Not Completed");
+            // Logged on every placement with the number of pillars placed so far.
+            ZalrefenSdk.Instance.LogEvent("Level " + level, "Objective 2 Pillars Placed: " + (pillars.Length - size), "Objective 2 Not Completed");
         }
 
 

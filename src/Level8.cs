@@ -21,10 +21,10 @@ public class Level8 : MonoBehaviour
 
     private void Start()
     {
+        level = Preferences.Instance.Level;
         Objective1();
         mixture.SetColorFlash(Color.green, new Color(0, 1, 0, 0));
         mission.btnOpenBriefingDontAutoclose(missionText[0]);
-        level = Preferences.Instance.Level;
     }
 
     public void Objective1()

@@ -15,9 +15,8 @@ public class RaycastChecking : MonoBehaviour
     int mask;
     private void Start()
     {
-        // NameToLayer gives a layer index, not a bit mask, and it is passed to Raycast in the
-        // maxDistance position.
-        mask = LayerMask.NameToLayer("Ignore Raycast");
+        // Every layer but "Ignore Raycast", as a bit mask.
+        mask = ~(1 << LayerMask.NameToLayer("Ignore Raycast"));
     }
     private void FixedUpdate()
     {
@@ -26,7 +25,7 @@ public class RaycastChecking : MonoBehaviour
         Vector3 fwd = temp.transform.TransformDirection(Vector3.forward);
         Debug.DrawRay(temp.transform.position, fwd * 50, Color.green);
         // When the ray hits nothing, the color is left as it was.
-        if (Physics.Raycast(temp.transform.position, fwd, out hit, mask))
+        if (Physics.Raycast(temp.transform.position, fwd, out hit, Mathf.Infinity, mask))
         {
             // With a rope assigned, the target highlights only while something is picked; without
             // a rope, a hit on the name alone is enough.
