@@ -14,6 +14,7 @@ public static class Scenes
     {
         var go = new GameObject(name);
         go.transform.SetParent(parent ? parent.transform : null);
+        go.transform.localScale = new Vector3(1, 1, 1);
         go.transform.position = position;
         return go;
     }
@@ -92,7 +93,8 @@ public class GameplayScene
         CameraTouch = Rig.gameObject.AddComponent<CameraTouch>();
         CameraTouch.cam = Rig;
         CameraTouch.imgchange = Scenes.Add<Image>("Hold Ring", GameManager.pnGamePlay);
-        CameraTouch.imgchange.gameObject.AddComponent<CanvasGroup>();
+        CameraTouch.imgchange.fillAmount = 0;
+        CameraTouch.imgchange.gameObject.AddComponent<CanvasGroup>().alpha = 0;
         Scenes.Add<Image>("Hold Mark", CameraTouch.imgchange.gameObject);
         CameraTouch.tick = new Sprite { name = "tick" };
         CameraTouch.cross = new Sprite { name = "cross" };
