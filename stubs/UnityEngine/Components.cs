@@ -20,7 +20,7 @@ namespace UnityEngine
         public GameObject gameObject { get; }
     }
 
-    public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
+    public enum RigidbodyInterpolation { None, Interpolate }
 
     public class Rigidbody : Component
     {

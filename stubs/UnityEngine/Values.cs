@@ -32,7 +32,6 @@ namespace UnityEngine
         internal static Vector3 Divide(Vector3 a, Vector3 b) => new Vector3(a.x / b.x, a.y / b.y, a.z / b.z);
         // Exact at t = 1, so a finished tween leaves its end value.
         internal static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a * (1 - t) + b * t;
-        public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
     }
 
     public struct Vector2
@@ -66,7 +65,6 @@ namespace UnityEngine
 
         internal static Color Lerp(Color a, Color b, float t) =>
             new Color(a.r * (1 - t) + b.r * t, a.g * (1 - t) + b.g * t, a.b * (1 - t) + b.b * t, a.a * (1 - t) + b.a * t);
-        public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
     }
 
     public struct Color32
