@@ -46,7 +46,7 @@ public class Level10 : MonoBehaviour
             {
                 walls[i].GetComponent<FlashingController>().SetColorFlash(Color.red, Color.blue);
             }
-            Objective2();
+            Objective3();
             ZalrefenSdk.Instance.LogEvent("Level " + level.ToString(), "Objective1 Completed", "Objective1 Completed", 1);
         }
         else

@@ -13,8 +13,8 @@ public class LoadingWalls : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        // While the rope holds a load, whatever enters is detached and placed, regardless of tag.
-        if (rope.picked)
+        // The load the rope holds is detached and placed when it enters, whatever its tag.
+        if (rope.picked == other.gameObject)
         {
             rope.Detach();
             collided = other.gameObject;
@@ -70,7 +70,10 @@ public class LoadingWalls : MonoBehaviour
             walls--;
             other.tag = "Pickable";
             Destroy(other.GetComponent<ConstantForce>());
-            other.GetComponent<FlashingController>().SetColor(Color.red);
+            if (other.GetComponent<FlashingController>())
+            {
+                other.GetComponent<FlashingController>().SetColor(Color.red);
+            }
         }
     }
 }

@@ -58,7 +58,7 @@ public class MobileCran : MonoBehaviour
 	
 	void FixedUpdate ()
 	{
-        if (!rope.activeInHierarchy)
+        if (rope.activeInHierarchy != controls.activeInHierarchy)
         {
             if (controls.activeInHierarchy != true)
             {
@@ -131,7 +131,7 @@ public class MobileCran : MonoBehaviour
 			// Shorten rope
 			case -1:
 				
-					m_fRopeExtension -= ( Time.deltaTime * ( RopeExtensionSpeed - RopeShortenSpeed ) );
+					m_fRopeExtension -= ( Time.deltaTime * RopeShortenSpeed );
 				
 			break;
 		}

@@ -124,6 +124,10 @@ public class MissionTests8to12 : LevelTest
         Start();
         Take(l10.mobilecrane);
         Assert.Equal("B1", Briefing);
+        Take(l10.loader);
+        Run(4.5f);
+        Assert.False(Over);
+        Take(l10.mobilecrane);
 
         var trailerColor = trailer.GetComponent<MeshRenderer>().material;
         Assert.Equal(Color.red, trailerColor.color);
@@ -135,6 +139,8 @@ public class MissionTests8to12 : LevelTest
         Assert.Equal(Color.red, trailerColor.color);
         Assert.Equal(1, loading.walls);
         Enter(hook, walls[1]);
+        Enter(trailer.transform, walls[0]);
+        Assert.Equal(1, loading.walls);
         Enter(trailer.transform, walls[1]);
         Run(2);
         Assert.Equal("B2", Briefing);
@@ -151,7 +157,7 @@ public class MissionTests8to12 : LevelTest
         Run(4.6f);
         Assert.Equal(carefully, Completed);
         Assert.Equal(!carefully, Over);
-        Assert.Equal(2, Logged("ZalrefenSdk LogEvent Level 10 | Objective2 Completed | Objective2 Completed | 1"));
+        Assert.Equal(1, Logged("ZalrefenSdk LogEvent Level 10 | Objective2 Completed | Objective2 Completed | 1"));
     }
 
     [Theory]

@@ -213,7 +213,7 @@ public class VehicleTests : GameTest
         (cran.bodycontroll, cran.RopeTrollycontroll, cran.ropecontroll) = ("CraneBody", "CraneRod", "CraneRope");
         cran.Rope = Scenes.Add<UltimateRope>("Ultimate Rope", null);
         cran.Rope.ExtensibleLength = 3;
-        (cran.RopeExtensionSpeed, cran.RopeShortenSpeed) = (2, 1);
+        (cran.RopeExtensionSpeed, cran.RopeShortenSpeed) = (2, 1.5f);
         scene.Load();
         Run(0.1f);
         Assert.False(cran.rope.activeInHierarchy);
@@ -233,7 +233,10 @@ public class VehicleTests : GameTest
 
         CF2Input.SetAxis("CraneRope", -1);
         Run(1);
-        Assert.Equal(2, cran.Rope.m_fCurrentExtension, 3);
+        Assert.Equal(1.5, cran.Rope.m_fCurrentExtension, 3);
+        mobile.GetComponent<Touch>().controls.SetActive(false);
+        Run(0.1f);
+        Assert.False(cran.rope.activeInHierarchy);
     }
 
     [Fact]
