@@ -115,7 +115,8 @@ public class Level11 : MonoBehaviour
 
                 // Scaling to the current scale changes nothing; the tween only serves as a timer
                 // of delay + 2 seconds before completing the level, so the last pillar's child
-                // animations can finish.
+                // animations can finish. delay is this pillar's, as PlacePillars will lay it out.
+                delay = wallattached.transform.childCount * 0.25f;
                 transform.DOScale(transform.localScale, delay + 2).OnComplete(() =>
                 {
                     FindObjectOfType<GameManager>().LevelComplete();
@@ -155,7 +156,7 @@ public class Level11 : MonoBehaviour
     void PlacePillars(Transform _pillars)
     {
         // Each child starts 0.25 s after the previous one, e.g. three children start at 0.25, 0.5
-        // and 0.75 s; the final value feeds the completion delay.
+        // and 0.75 s.
         delay = 0;
         for (int i = 0; i < _pillars.transform.childCount; i++)
         {
