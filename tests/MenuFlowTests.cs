@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1 to 7: the main menu, the level flow and the rules of unlocking.
+// The main menu, the level flow and the rules of unlocking.
 public class MenuFlowTests : GameTest
 {
     static Image Lock(Button button) => button.transform.FindChild("lock").GetComponent<Image>();

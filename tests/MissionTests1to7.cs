@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 17 to 23: the missions of levels 1 to 7.
+// The missions of levels 1 to 7.
 public class MissionTests1to7 : LevelTest
 {
     [Fact]

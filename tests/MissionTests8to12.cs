@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 24 to 28: the missions of levels 8 to 12.
+// The missions of levels 8 to 12.
 public class MissionTests8to12 : LevelTest
 {
     GameObject Tile(string name, GameObject parent)

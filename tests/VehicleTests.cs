@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 8 to 16: switching vehicles by touch, each vehicle's controls, the crane hook.
+// Switching vehicles by touch, each vehicle's controls, the crane hook.
 public class VehicleTests : GameTest
 {
     static Transform Part(string name, GameObject parent = null) => Scenes.Make(name, parent).transform;
