@@ -153,15 +153,15 @@ public class Level11 : MonoBehaviour
         // Decremented before Objective4 checks it, so the last placement sees zero.
         size -= 1;
     }
-    void PlacePillars(Transform _pillars)
+    void PlacePillars(Transform pillar)
     {
         // Each child starts 0.25 s after the previous one, e.g. three children start at 0.25, 0.5
         // and 0.75 s.
         delay = 0;
-        for (int i = 0; i < _pillars.transform.childCount; i++)
+        for (int i = 0; i < pillar.childCount; i++)
         {
             delay += 0.25f;
-            Place(_pillars.GetChild(i).transform, delay, pillarsplaced);
+            Place(pillar.GetChild(i).transform, delay, pillarsplaced);
             // pillarsplaced keeps growing across pillars, so pillarspos needs one slot per child
             // of every pillar in total.
             pillarsplaced += 1;

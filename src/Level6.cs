@@ -154,14 +154,14 @@ public class Level6 : MonoBehaviour
         }
     }
 
-    private void PlacePipes(GameObject pipe, GameObject pipesource)
+    private void PlacePipes(GameObject pipe, GameObject destination)
     {
         // Physics is removed first so gravity and collisions don't fight the 1 s tweens into the
         // slot.
         Destroy(pipe.GetComponent<Rigidbody>());
         Destroy(pipe.GetComponent<MeshCollider>());
-        pipe.transform.DOMove(pipesource.transform.position, 1f);
-        pipe.transform.DORotate(pipesource.transform.eulerAngles, 1f);
+        pipe.transform.DOMove(destination.transform.position, 1f);
+        pipe.transform.DORotate(destination.transform.eulerAngles, 1f);
         pipe.transform.DOScale(1, 1);
         pipe.tag = "Untagged";
     }

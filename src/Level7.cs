@@ -151,16 +151,16 @@ public class Level7 : MonoBehaviour
         }
     }
 
-    private void PlacePipes(GameObject pipe, GameObject pipesource)
+    private void PlacePipes(GameObject pipe, GameObject destination)
     {
         pipe.tag = "Untagged";
         Destroy(pipe.GetComponent<Rigidbody>());
         // Rotates first. Scale and position tween only after the 1 s rotation ends, so the piece
         // settles in two stages.
-        pipe.transform.DORotate(pipesource.transform.eulerAngles, 1).OnComplete(delegate
+        pipe.transform.DORotate(destination.transform.eulerAngles, 1).OnComplete(delegate
         {
-            pipe.transform.DOScale(pipesource.transform.localScale, 1).SetEase(Ease.OutBounce);
-            pipe.transform.DOMove(pipesource.transform.position, 1f);
+            pipe.transform.DOScale(destination.transform.localScale, 1).SetEase(Ease.OutBounce);
+            pipe.transform.DOMove(destination.transform.position, 1f);
         });
     }
 

@@ -97,10 +97,10 @@ public class Level9 : MonoBehaviour
                 {
                     floors[i].transform.GetChild(0).name = "MakeFloor";
                 }
-                Vector3 pos = floors[i].transform.localScale;
+                Vector3 scale = floors[i].transform.localScale;
                 // Every floor is flattened to y 0.5 however high it was filled.
-                pos.y = 0.5f;
-                floors[i].transform.localScale = pos;
+                scale.y = 0.5f;
+                floors[i].transform.localScale = scale;
             }
             ZalrefenSdk.Instance.LogEvent("Level " + level, "Objective 3 Completed", "Objective 3 Completed", 1);
         }
