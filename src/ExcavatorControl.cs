@@ -54,8 +54,7 @@ public class ExcavatorControl : MonoBehaviour
            // The hand's box collider is turned off while carrying. The Rigidbody is removed so the
            // object moves only as a child of handObj, snapped to objPosition.
            hand.GetComponent<BoxCollider>().enabled = false;
-            Rigidbody rigid = pickObject.GetComponent<Rigidbody>();
-            Destroy(rigid);
+            Destroy(pickObject.GetComponent<Rigidbody>());
          pickObject.transform.parent = handObj.transform;
         pickObject.transform.position = objPosition.transform.position;
     }

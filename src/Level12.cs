@@ -58,7 +58,7 @@ public class Level12 : MonoBehaviour
                 wallspos[j].SetActive(false);
             }
             // Wall names are 1-based integers, so wall "1" maps to wallspos[0].
-            int no =(int.Parse(rope.picked.name) - 1);
+            int no = int.Parse(rope.picked.name) - 1;
             wallspos[no].SetActive(true);
             wallspos[no].GetComponent<FlashingController>().SetColorFlash( Color.red, Color.green);
             print("Pillar:" + rope.picked.name);

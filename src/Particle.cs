@@ -19,7 +19,7 @@ public class Particle : MonoBehaviour
                 other.name = newname;
                 leve8.Objective3();
                 leve8.CheckFloor();
-            }); ;
+            });
 
         }
     }

@@ -8,7 +8,7 @@ public class PlacingFloor : MonoBehaviour {
     private void OnTriggerEnter(Collider other)
     {
         // Only the object assigned as comparison, matched by instance ID, counts.
-        if ((other.gameObject.GetInstanceID() == comparison.GetInstanceID()))
+        if (other.gameObject.GetInstanceID() == comparison.GetInstanceID())
         {
             level7.Objective5(other.gameObject);
         }

@@ -9,7 +9,7 @@ public class PlacingPipes : MonoBehaviour {
     private void OnTriggerEnter(Collider other)
     {
         // Reacts only to the one object set as comparison, matched by instance ID.
-        if ((other.gameObject.GetInstanceID() == comparison.GetInstanceID()))
+        if (other.gameObject.GetInstanceID() == comparison.GetInstanceID())
         {
             othergameobject = other.gameObject;
             level6.Objective5(othergameobject);

@@ -37,8 +37,7 @@ public class Touch : MonoBehaviour
     void AddTagRecursively(Transform trans, string tag)
     {
         trans.gameObject.tag = tag;
-        int childCount = trans.childCount;
-        if (childCount > 0)
+        if (trans.childCount > 0)
         {
             foreach (Transform t in trans)
             {
